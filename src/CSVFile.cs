@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Collections;
+
+using System.IO;
+
+namespace MelviRix.Data.CSVFile
+{
+    /// <summary>
+    /// Writes one CSV file through a single StreamWriter; openFile must be called before appendData
+    /// or closeFile, which use that writer.
+    /// </summary>
+    public class CSVFile
+    {
+        StreamWriter streamWriter;
+
+        public const int CSV_COMMON = 0;
+        public const int CSV_FILECOMMENT = 1;
+
+        public const string CSV_TAG_INDEX = "Tag Index";
+        public const string CSV_TAG_COMMENT = "Tag Comment";
+        public const string CSV_TAG_NO = "Tag No.";
+        public const string CSV_UNIT = "Unit";
+
+        public CSVFile()
+        {
+
+        }
+
+        /// <summary>
+        /// Writes the items in data as one line, then empties the list so the caller can reuse it;
+        /// an unknown type adds nothing for the items.
+        /// </summary>
+        public void appendData(ref ArrayList data, int type)
+        {
+            StringBuilder tmpArraySum = new StringBuilder();
+            string tmp = "";
+
+            for (int i = 0; i < data.Count; i++)
+            {
+                switch (type)
+                {
+                    case CSV_COMMON:
+                        if (data[i] is string)
+                        {
+                            // An empty string becomes an empty field with no quotes, so "", "",
+                            // "x" gives ,,"x".
+                            if(data[i].ToString() == "")
+                                tmp += ",";
+                            else
+                                tmp += "\"" + data[i] + "\"" + ",";
+                        }
+                        else if (data[i] is double)
+                        {
+                            // Doubles get four leading spaces and three decimals, so 0.5 is
+                            // written as "    0.500".
+                            tmp += "    " + Convert.ToDouble(data[i]).ToString("0.000") + ",";
+                        }
+                        else
+                        {
+                            
+                            tmp += "    " + data[i].ToString() + ",";
+                        }
+                        break;
+                    case CSV_FILECOMMENT:
+                        if (data[i] is string)
+                        {
+                            // File comments are always quoted, even when empty, so "" is written
+                            // as two quote marks.
+                            tmp += "\"" + data[i] + "\"" + ",";
+                        }
+                        else
+                        {
+                            tmp += data[i].ToString() + ",";
+                        }
+                        break;
+                    default:
+                        break;
+                }
+            }
+            
+            // Drops the trailing comma; an empty list or an unknown type leaves tmp empty, and
+            // Remove(-1) throws.
+            tmpArraySum.Append(tmp.Remove(tmp.Length - 1));
+            streamWriter.WriteLine(tmpArraySum.ToString());
+            streamWriter.Flush();
+            data.Clear();
+        }
+
+        public void openFile(String path)
+        {
+            // Any existing file at path is replaced, not appended to.
+            if (File.Exists(path))
+            {
+                File.Delete(path);
+            }
+
+            FileInfo fi = new FileInfo(path);
+            FileStream fs = fi.Create();
+
+            // The UTF-8 byte order mark is written first on its own, then the file is reopened for
+            // appending text after it.
+            Byte[] bom = { 0xEF, 0xBB, 0xBF };
+            fs.Write(bom, 0, bom.Length);
+            fs.Close();
+
+            // AppendText writes UTF-8 with no second byte order mark, so the file holds exactly
+            // one.
+            streamWriter = File.AppendText(path);
+        }
+
+        public void closeFile()
+        {
+            streamWriter.Close();
+        }
+    }
+}
