@@ -164,9 +164,7 @@ namespace MelviRix.Data.CSVFile
             var dataCount = endTime - startTime + 1;
             for (var i = 0; i < dataCount; ++i)
             {
-                // An empty settings list, unlike null, matches no tags, so each row holds only the
-                // time columns.
-                AppendOneDataRecord(data, startTime + i, new List<ExportSetting>());
+                AppendOneDataRecord(data, startTime + i, null);
             }
             return true;
         }
