@@ -6,8 +6,7 @@ using MelviRix.Data.Core;
 namespace MelviRix.Data.CSVFile.Example
 {
     /// <summary>
-    /// A data set held in memory: one record a second from a start time, as many as the first
-    /// channel holds.
+    /// A data set held in memory: a given number of records, one a second from a start time.
     /// </summary>
     public class ExampleDataProvider : IDataProvider
     {
