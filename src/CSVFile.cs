@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Collections;
+using System.Globalization;
 
 using System.IO;
 
@@ -49,13 +50,13 @@ namespace MelviRix.Data.CSVFile
                             if(data[i].ToString() == "")
                                 tmp += ",";
                             else
-                                tmp += "\"" + data[i] + "\"" + ",";
+                                tmp += "\"" + data[i].ToString().Replace("\"", "\"\"") + "\"" + ",";
                         }
                         else if (data[i] is double)
                         {
                             // Doubles get four leading spaces and three decimals, so 0.5 is
-                            // written as "    0.500".
-                            tmp += "    " + Convert.ToDouble(data[i]).ToString("0.000") + ",";
+                            // written as "    0.500" in any culture.
+                            tmp += "    " + Convert.ToDouble(data[i]).ToString("0.000", CultureInfo.InvariantCulture) + ",";
                         }
                         else
                         {
@@ -68,7 +69,7 @@ namespace MelviRix.Data.CSVFile
                         {
                             // File comments are always quoted, even when empty, so "" is written
                             // as two quote marks.
-                            tmp += "\"" + data[i] + "\"" + ",";
+                            tmp += "\"" + data[i].ToString().Replace("\"", "\"\"") + "\"" + ",";
                         }
                         else
                         {

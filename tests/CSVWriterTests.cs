@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using MelviRix.Data.Core;
@@ -75,6 +76,7 @@ namespace MelviRix.Data.CSVFile.Tests
         public void AppendData_WritesEveryChannelOfEveryRecord()
         {
             var setting = new CSVFileSetting { StartTime = Start, EndTime = Start.AddSeconds(2) };
+            this.pressure.GetTagInfo().tagComment = "PI-102 \"gauge\"";
             string[] lines = this.Write(MakeWriter(setting, true), w =>
             {
                 w.WriteHeader(this.data);
@@ -91,7 +93,7 @@ namespace MelviRix.Data.CSVFile.Tests
                 new[]
                 {
                     ",,\"Tag Index\",\"0:TI-101\",\"1:PI-102\"",
-                    ",,\"Tag Comment\",\"TI-101 comment\",\"PI-102 comment\"",
+                    ",,\"Tag Comment\",\"TI-101 comment\",\"PI-102 \"\"gauge\"\"\"",
                     ",,\"Tag No.\",\"TI-101\",\"PI-102\"",
                     "\"Date\",\"Time\",\"sec\",\"degC\",\"kPa\"",
                     "\"2026/01/01\",\"00:00:00\",    0.000,\"3.14\",\"10.0\"",
@@ -131,8 +133,19 @@ namespace MelviRix.Data.CSVFile.Tests
                 new ExportSetting { Channel = 1 },
                 new ExportSetting { Channel = 1073741824 }
             };
-            string[] lines = this.Write(MakeWriter(new CSVFileSetting(), true), w => w.WriteHeader(this.data, 10, settings));
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            string[] lines;
+            try
+            {
+                lines = this.Write(MakeWriter(new CSVFileSetting(), true), w => w.WriteHeader(this.data, 10, settings));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
 
+            Assert.Contains("\"Sampling Interval\",,    1.000,\"sec\"", lines);
             Assert.Contains("\"Meas Ch.\",,    1", lines);
             Assert.Contains("\"Math Ch.\",,\"1\"", lines);
             Assert.Contains("\"Data Count\",,\"10\"", lines);
@@ -197,11 +210,11 @@ namespace MelviRix.Data.CSVFile.Tests
             foreach (var pair in expected)
             {
                 var setting = new CSVFileSetting { Interval = pair.Key };
-                setting.FileComments[0] = "first";
+                setting.FileComments[0] = "first \"run\"";
                 string[] lines = this.Write(MakeWriter(setting, true), w => w.WriteHeader(this.data));
 
                 Assert.Contains("\"Sampling Interval\",," + pair.Value, lines);
-                Assert.Contains("\"File Comment 1\",\"\",\"first\"", lines);
+                Assert.Contains("\"File Comment 1\",\"\",\"first \"\"run\"\"\"", lines);
                 Assert.Contains("\"File Comment 2\",\"\",\"\"", lines);
             }
         }
