@@ -706,7 +706,7 @@ namespace MelviRix.Data.CSVFile
             // Builds one row in csvDataList and writes it; the list must be empty on entry, as
             // rows are appended to it.
             DateTime cTime;
-            Double var = 0;
+            Double value = 0;
             DataStatus st = DataStatus.Normal;
             byte alarm = 0;
             int col;
@@ -738,9 +738,9 @@ namespace MelviRix.Data.CSVFile
             {
                 IChannel ch = exportChList[tagCount];
 
-                // var, st and alarm are reused for each channel, and GetData sets them for this
+                // value, st and alarm are reused for each channel, and GetData sets them for this
                 // channel and data number.
-                ch.GetData(dataNo, ref var, ref st, ref alarm);
+                ch.GetData(dataNo, ref value, ref st, ref alarm);
 
                 // value or error
                 if (st == DataStatus.Normal)
@@ -748,7 +748,7 @@ namespace MelviRix.Data.CSVFile
                     // Decimal places come from the channel: with GetDeciPos 2, 3.14159 is written
                     // as "3.14".
                     string formatStr = string.Format("F{0}", ch.GetDeciPos());
-                    this.csvDataList.Add(var.ToString(formatStr));
+                    this.csvDataList.Add(value.ToString(formatStr));
                 }
                 else
                 {
