@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
 using System.Collections;
 using System.Globalization;
 
@@ -35,7 +34,6 @@ namespace MelviRix.Data.CSVFile
         /// </summary>
         public void appendData(ref ArrayList data, int type)
         {
-            StringBuilder tmpArraySum = new StringBuilder();
             string tmp = "";
 
             for (int i = 0; i < data.Count; i++)
@@ -83,8 +81,7 @@ namespace MelviRix.Data.CSVFile
             
             // Drops the trailing comma; an empty list or an unknown type leaves tmp empty, and
             // Remove(-1) throws.
-            tmpArraySum.Append(tmp.Remove(tmp.Length - 1));
-            streamWriter.WriteLine(tmpArraySum.ToString());
+            streamWriter.WriteLine(tmp.Remove(tmp.Length - 1));
             streamWriter.Flush();
             data.Clear();
         }
