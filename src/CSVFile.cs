@@ -34,7 +34,7 @@ namespace MelviRix.Data.CSVFile
         /// </summary>
         public void appendData(ref ArrayList data, int type)
         {
-            string tmp = "";
+            string line = "";
 
             for (int i = 0; i < data.Count; i++)
             {
@@ -46,20 +46,20 @@ namespace MelviRix.Data.CSVFile
                             // An empty string becomes an empty field with no quotes, so "", "",
                             // "x" gives ,,"x".
                             if(data[i].ToString() == "")
-                                tmp += ",";
+                                line += ",";
                             else
-                                tmp += "\"" + data[i].ToString().Replace("\"", "\"\"") + "\"" + ",";
+                                line += "\"" + data[i].ToString().Replace("\"", "\"\"") + "\"" + ",";
                         }
                         else if (data[i] is double)
                         {
                             // Doubles get four leading spaces and three decimals, so 0.5 is
                             // written as "    0.500" in any culture.
-                            tmp += "    " + Convert.ToDouble(data[i]).ToString("0.000", CultureInfo.InvariantCulture) + ",";
+                            line += "    " + Convert.ToDouble(data[i]).ToString("0.000", CultureInfo.InvariantCulture) + ",";
                         }
                         else
                         {
                             
-                            tmp += "    " + data[i].ToString() + ",";
+                            line += "    " + data[i].ToString() + ",";
                         }
                         break;
                     case CSV_FILECOMMENT:
@@ -67,11 +67,11 @@ namespace MelviRix.Data.CSVFile
                         {
                             // File comments are always quoted, even when empty, so "" is written
                             // as two quote marks.
-                            tmp += "\"" + data[i].ToString().Replace("\"", "\"\"") + "\"" + ",";
+                            line += "\"" + data[i].ToString().Replace("\"", "\"\"") + "\"" + ",";
                         }
                         else
                         {
-                            tmp += data[i].ToString() + ",";
+                            line += data[i].ToString() + ",";
                         }
                         break;
                     default:
@@ -79,9 +79,9 @@ namespace MelviRix.Data.CSVFile
                 }
             }
             
-            // Drops the trailing comma; an empty list or an unknown type leaves tmp empty, and
+            // Drops the trailing comma; an empty list or an unknown type leaves line empty, and
             // Remove(-1) throws.
-            streamWriter.WriteLine(tmp.Remove(tmp.Length - 1));
+            streamWriter.WriteLine(line.Remove(line.Length - 1));
             streamWriter.Flush();
             data.Clear();
         }
